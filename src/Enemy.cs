@@ -75,9 +75,9 @@ public class Enemy : MonoBehaviour
             // single hit.
             if (curFrames <= 0)
             {
-                // The collider tagged Damage must carry a PlayerController; its R flag sets the
-                // push direction.
-                var dir = other.gameObject.GetComponent<PlayerController>().R ? 1 : -1;
+                // The collider tagged Damage is the player's hitbox, a child of the player; the
+                // PlayerController's R flag sets the push direction.
+                var dir = other.gameObject.GetComponentInParent<PlayerController>().R ? 1 : -1;
                 HP--;
                 curFrames = InvincibilityFrames;
                 targetPos = transform.position + Knockback * dir;
@@ -183,6 +183,7 @@ public class Enemy : MonoBehaviour
             if (Attack)
             {
                 agent.Stop();
+                AttackBox.SetActive(true);
                 charge = false;
                 Anim.SetBool("Run", false);
                 if (RightLook)

@@ -212,11 +212,12 @@ public class PlayerController : MonoBehaviour
         {
             
             Anim.SetBool("Clean", true);
-
+            MopObject.SetActive(true);
         }
         else
         {
             Anim.SetBool("Clean", false);
+            MopObject.SetActive(false);
         }
 
         // This runs even while watering, so the punch animation trigger fires on every click.

@@ -106,6 +106,13 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent)
+                if (t.gameObject.GetComponent<T>() is T found) return found;
+            return default;
+        }
+
         public T AddComponent<T>() where T : Component, new()
         {
             var c = new T { gameObject = this };
