@@ -52,7 +52,7 @@ public static class Scenes
         new GameObject("Level Loader").AddComponent<LoadBackground>().BackgroundLevel = "Background";
         new GameObject("Score").AddComponent<ScoreTracking>();
 
-        var player = new GameObject("Player") { tag = "Player" };
+        var player = Place(new GameObject("Player") { tag = "Player" }, 0, 1);
         Box(player, 1, 2, 1);
         var anim = player.AddComponent<Animator>();
         player.AddComponent<SpriteRenderer>();
@@ -135,7 +135,7 @@ public static class Scenes
         spawner.PlayerCharacter = player;
         spawner.enemySpawns = new List<GameObject>
         {
-            Spawn(1, EnemyPrefab(false), 6, 0),
+            Spawn(1, EnemyPrefab(false), 6, 1),
             Spawn(8, EnemyPrefab(true), -19, -3),
             Spawn(14, EnemyPrefab(false), 19, 2),
         };
