@@ -76,7 +76,7 @@ public class JobTests
         Run(2);
         Assert.InRange(enemy.transform.position.x, 1f, 3f);
         Until(() => enemy.targetPos == default);
-        Assert.InRange(enemy.transform.position.x, 9.5f, 10f);
+        Assert.InRange(enemy.transform.position.x, 9.5f, 9.7f);
         Assert.False(enemy.agent.isStopped);
     }
 
@@ -104,14 +104,14 @@ public class JobTests
     public void ChaseAndAttack_ChargesFasterThenStopsToAttackOncePerResetTime()
     {
         Load();
-        var enemy = Spawn(6);
+        var enemy = Spawn(-6);
         Run(2);
         var (x, speed) = (enemy.transform.position.x, enemy.agent.speed);
         Run(20);
-        Assert.True(enemy.transform.position.x < x && enemy.agent.speed > speed);
+        Assert.True(enemy.transform.position.x > x && enemy.agent.speed > speed);
         Until(() => enemy.Attack);
         Assert.True(enemy.agent.isStopped);
-        Assert.False(enemy.Sprites.flipX);
+        Assert.True(enemy.Sprites.flipX);
         x = enemy.transform.position.x;
         Run(20);
         Assert.Equal(x, enemy.transform.position.x);
@@ -228,6 +228,8 @@ public class JobTests
         Run(3, "Q");
         Assert.True(water.Watering && water.InGameParticles.GetComponent<ParticleSystem>().isPlaying);
         Assert.True(Player.GetComponent<Animations>().particles.isPlaying);
+        Player.transform.position = new Vector3(9, 0, 3);
+        Run(1, "Q");
         Assert.Equal(water.PlaceHolder.position, water.InGameParticles.transform.position);
         Run(40, "Q");
         Assert.Equal((2, "Changed"), (flower.Stage, flower.Surface3.material.name));
@@ -249,7 +251,7 @@ public class JobTests
         Assert.Equal(0, Time.timeScale);
         var menu = Find<ButtonManager>();
         Engine.Frame(menu.Continue);
-        Assert.False(menu.gameObject.activeSelf);
+        Assert.False(menu.gameObject.activeSelf || Find<CameraController>().MenuOpen);
         Assert.Equal(1, Time.timeScale);
         Engine.Frame(() => menu.LoadLevel("Intro"));
         Assert.Equal(new[] { "Intro" }, Engine.LoadedScenes);
