@@ -42,8 +42,6 @@ namespace UnityEngine
         public void AddClip(string parameter, params AnimationEvent[] events) => clips[parameter] = events;
 
         public bool GetBool(string name) => bools.GetValueOrDefault(name);
-        public bool IsTriggerSet(string name) => triggers.Contains(name);
-        public bool IsPlaying(string parameter) => playing.Any(p => p.parameter == parameter);
 
         public void SetBool(string name, bool value)
         {
@@ -62,7 +60,7 @@ namespace UnityEngine
 
         void Play(string parameter)
         {
-            if (clips.TryGetValue(parameter, out var events) && !IsPlaying(parameter))
+            if (clips.TryGetValue(parameter, out var events) && !playing.Any(p => p.parameter == parameter))
                 playing.Add(new Playing { parameter = parameter, events = events });
         }
 

@@ -127,7 +127,6 @@ namespace UnityEngine
         internal bool awoken, started;
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         internal virtual void OnCopy() { }
