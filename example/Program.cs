@@ -21,6 +21,7 @@ foreach (var line in args.Length > 0 ? File.ReadLines(args[0]) : Lines(Console.I
     if (words[0] == "click" && words.Length > 1)
     {
         var menu = UnityEngine.Object.FindObjectOfType<ButtonManager>();
+        if (menu == null) { Console.WriteLine($"no menu is open: {line}"); continue; }
         Action press = words[1] switch
         {
             "Continue" when words.Length == 2 => menu.Continue,
@@ -28,7 +29,6 @@ foreach (var line in args.Length > 0 ? File.ReadLines(args[0]) : Lines(Console.I
             "LoadLevel" when words.Length == 3 => () => menu.LoadLevel(words[2]),
             _ => null,
         };
-        if (menu == null) { Console.WriteLine($"no menu is open: {line}"); continue; }
         if (press == null) { Console.WriteLine($"can't read: {line}"); continue; }
         Input.Hold();
         Engine.Frame(press);
@@ -64,7 +64,7 @@ static string Status()
     var bin = Find<GarbageBinManager>();
     var flower = Find<Flower>();
     var camera = Find<CameraController>();
-    s += $" | corpses {corpses} collected {bin.corpsesCollected} blood {blood} | flower {flower.Stage} {flower.Surface1.material.name}";
+    s += $" | corpses {corpses} collected {bin.corpsesCollected} blood {blood} | flower {flower.Stage} {flower.Surface1.material?.name}";
     s += $" | {(camera.MenuOpen ? "MENU" : "menu closed")} timeScale {Time.timeScale} | camera x {camera.transform.position.x:0.0}";
     var bubble = Find<SpeechBubbleManager>();
     if (bubble != null) s += $" | says \"{bubble.TextComponent.text}\"";
