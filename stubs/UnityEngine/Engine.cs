@@ -77,8 +77,8 @@ namespace UnityEngine
         {
             if (!load.additive)
             {
-                foreach (var r in roots) foreach (var g in Tree(r, all: true)) g.destroyed = true;
-                roots.Clear(); loaded.Clear();
+                foreach (var r in roots.ToList()) Remove(r);
+                loaded.Clear();
             }
             var (name, build) = scenes[load.index];
             loaded.Add(name);
