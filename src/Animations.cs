@@ -57,7 +57,7 @@ public class Animations : MonoBehaviour
     }
     /// <summary>
     /// 0 marks the start of the swing: movement is locked and the hitbox is off. 1 marks the end:
-    /// movement is free again and the hitbox is on.
+    /// movement is free again and the hitbox is on for a few physics steps, as after ActivateHitbox.
     /// </summary>
     public void SetAttacking(int i)
     {
@@ -69,7 +69,7 @@ public class Animations : MonoBehaviour
         if (i == 1)
         {
             playerController.Attack = false;
-            hitBox.SetActive(true);
+            ActivateHitbox();
         }
     }
 

@@ -57,6 +57,9 @@ public class JobTests
         Run(3, "D");
         Assert.False(hitBox.activeSelf);
         Assert.Equal(0, Player.transform.position.x);
+        Until(() => !Player.Attack);
+        Run(1);
+        Assert.True(hitBox.activeSelf);
         Run(20, "D");
         Assert.Equal(2, Count("Puff"));
         Assert.False(Player.Attack);
