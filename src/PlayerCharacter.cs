@@ -68,9 +68,9 @@ public class PlayerCharacter : MonoBehaviour
         }
 
         // Damage written by PlayerDamage is applied once, followed by invincibilityFrames seconds
-        // of invincibility. Pending DMG that arrives during that time stays until the timer runs
-        // out and is applied on a later frame.
-        if (DMG > 0) {
+        // of invincibility, which runs out whether or not more damage is pending. Pending DMG that
+        // arrives during that time stays until the timer runs out and is applied on a later frame.
+        if (DMG > 0 || invincible) {
             if (!invincible) {
                 PlayerHit(DMG);
                 DMG = 0;

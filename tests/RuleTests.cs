@@ -23,7 +23,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void PlayerCharacter_DamageArrivingWhileInvincibleWaitsForTheTimer()
+    public void PlayerCharacter_DamageArrivingWhileInvincibleWaitsForTheTimerAndLaterDamageDoesNot()
     {
         Load();
         Run(1);
@@ -35,6 +35,10 @@ public class RuleTests
         Assert.Equal(90, Character.health);
         Run(10);
         Assert.Equal(80, Character.health);
+        Run(60);
+        Character.DMG = 10;
+        Run(1);
+        Assert.Equal(70, Character.health);
     }
 
     [Fact]
