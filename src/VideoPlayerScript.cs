@@ -17,8 +17,9 @@ public class VideoPlayerScript : MonoBehaviour
     void Update()
     {
 
-		// Loads scene index 1 once the last frame of the video is reached.
-		if (videoPlayer.frame == (long)(videoPlayer.frameCount - 1))
+		// Loads scene index 1 once the last frame of the video is reached; frameCount is 0 until
+		// the video is prepared.
+		if (videoPlayer.frameCount > 0 && videoPlayer.frame == (long)(videoPlayer.frameCount - 1))
 		{
             SceneManager.LoadScene(1);
 		}  

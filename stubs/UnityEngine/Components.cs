@@ -149,11 +149,14 @@ namespace UnityEngine.Video
     public class VideoPlayer : Behaviour
     {
         public long frame = -1;
-        public ulong frameCount;
+        ulong length;
+
+        /// <summary>0 until the first frame is shown, as before the video is prepared.</summary>
+        public ulong frameCount { get => frame < 0 ? 0 : length; set => length = value; }
 
         internal override void Tick()
         {
-            if (frame < (long)frameCount - 1) frame++;
+            if (frame < (long)length - 1) frame++;
         }
     }
 }
