@@ -297,7 +297,7 @@ public class Enemy : MonoBehaviour
             return;
         }
         else {
-            transform.Translate( (transform.position - FindObjectOfType<PlayerController>().transform.position).normalized * 10);
+            transform.Translate( (transform.position - FindObjectOfType<PlayerController>().transform.position).normalized * 10, Space.World);
         }
     }
 }

@@ -108,7 +108,7 @@ namespace UnityEngine
 
 namespace UnityEngine.AI
 {
-    /// <summary>Each frame, unless stopped, moves its object straight toward destination by speed × deltaTime.</summary>
+    /// <summary>Each frame, unless stopped, moves its object straight toward destination by speed × deltaTime, turned to face its way.</summary>
     public class NavMeshAgent : Behaviour
     {
         Vector3 target;
@@ -130,6 +130,7 @@ namespace UnityEngine.AI
             if (isStopped || !hasTarget) return;
             var way = target - transform.position;
             var step = speed * Time.deltaTime;
+            if (way != default) transform.rotation = new Quaternion { eulerAngles = new Vector3(0, System.MathF.Atan2(way.x, way.z) * 180 / System.MathF.PI, 0) };
             transform.position = way.magnitude <= step ? target : transform.position + way.normalized * step;
         }
     }

@@ -185,8 +185,10 @@ namespace UnityEngine
             }
         }
 
-        public void Translate(Vector3 translation) => position += rotation * translation;
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? rotation * translation : translation;
 
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
     }
+
+    public enum Space { World, Self }
 }
