@@ -44,8 +44,8 @@ public class WaterScript : MonoBehaviour
             InGameParticles.transform.position = PlaceHolder.transform.position;
         }
 
-        // Releasing Q destroys the particles every frame; Destroy on a missing object does
-        // nothing.
+        // Releasing Q destroys the particles and cancels a pending StartWater every frame; Destroy
+        // on a missing object does nothing.
         if (!Input.GetKey(KeyCode.Q))
         {
             StopWater();
@@ -65,6 +65,7 @@ public class WaterScript : MonoBehaviour
     {
         Destroy(InGameParticles);
         Watering = false;
+        WaterNow = false;
     }
 
 }

@@ -226,6 +226,9 @@ public class JobTests
         var flower = Find<Flower>();
         var water = Player.GetComponent<WaterScript>();
         Player.transform.position = new Vector3(9.5f, 0, 3);
+        Run(1, "Q");
+        Run(30);
+        Assert.Null(water.InGameParticles);
         Run(15, "Q");
         Assert.False(water.Watering);
         Run(3, "Q");
