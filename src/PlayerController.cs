@@ -130,7 +130,7 @@ public class PlayerController : MonoBehaviour
             }
             else
             {
-                Water.SetActive(false);
+                Water.SetActive(true);
                 Anim.SetBool("Water", true);
                 Anim.SetBool("Run", false);
                 Anim.SetBool("Idle", false);

@@ -231,6 +231,7 @@ public class JobTests
         Assert.Null(water.InGameParticles);
         Run(15, "Q");
         Assert.False(water.Watering);
+        Assert.True(Player.Water.activeSelf);
         Run(3, "Q");
         Assert.True(water.Watering && water.InGameParticles.GetComponent<ParticleSystem>().isPlaying);
         Assert.True(Player.GetComponent<Animations>().particles.isPlaying);
@@ -240,7 +241,7 @@ public class JobTests
         Run(40, "Q");
         Assert.Equal((2, "Changed"), (flower.Stage, flower.Surface3.material.name));
         Run(1);
-        Assert.False(water.Watering);
+        Assert.False(water.Watering || Player.Water.activeSelf);
         Assert.Equal(0, Count("WaterParticles"));
         Until(() => flower.Stage == 1, 250);
         Assert.Equal("Barren", flower.Surface1.material.name);
