@@ -192,8 +192,8 @@ public class PlayerController : MonoBehaviour
             }
             else if (Input.GetButton("Fire2"))
             {
-                // Holding Fire2 sets Mop, but only when neither mopping nor attacking is active.
-                if (!Mop && !Attack)
+                // Holding Fire2 sets Mop, but only while no attack is active.
+                if (!Attack)
                 {
                     Mop = true;
                 }

@@ -217,6 +217,8 @@ public class JobTests
         Assert.Equal(1, Count("BloodSplatter"));
         Run(3, "Fire2");
         Assert.Equal(0, Count("BloodSplatter"));
+        Run(1, "Fire2");
+        Assert.True(Player.Mop && Player.MopObject.activeSelf);
     }
 
     [Fact]
