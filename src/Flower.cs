@@ -39,7 +39,7 @@ public class Flower : MonoBehaviour
         Surface2.material = Barren;
         Surface3.material = Barren;
 
-        BigShrink = Random.Range(MidRandom -= variance, MidRandom += variance);
+        BigShrink = Random.Range(MidRandom - variance, MidRandom + variance);
 
     }
 
@@ -98,7 +98,7 @@ public class Flower : MonoBehaviour
                 // take a different time.
                 if (switchRandomness)
                 {
-                    BigShrink = Random.Range(MidRandom -= variance, MidRandom += variance);
+                    BigShrink = Random.Range(MidRandom - variance, MidRandom + variance);
                     ShrinkTime = 0;
                     switchRandomness = false;
                 }
