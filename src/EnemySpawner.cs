@@ -11,7 +11,7 @@ public class EnemySpawner : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        List<GameObject> spawnedEnemies = new List<GameObject>();
+        List<GameObject> usedSpawns = new List<GameObject>();
         foreach (var spawnObject in enemySpawns)
         {
             EnemySpawn spawn = spawnObject.GetComponent<EnemySpawn>();
@@ -22,16 +22,16 @@ public class EnemySpawner : MonoBehaviour
                 GameObject spawnedEnemy = Instantiate(spawn.enemyType, spawn.spawnPosition, Quaternion.identity);
                 // The new enemy needs the player's transform before its first Update reads it.
                 spawnedEnemy.GetComponent<Enemy>().PlayerPosition = PlayerCharacter.transform;
-                spawnedEnemies.Add(spawnObject);
+                usedSpawns.Add(spawnObject);
             }
         }
         // Entries are removed after the loop, because removing them while iterating enemySpawns
         // would throw.
-        CleanUp(spawnedEnemies);
+        CleanUp(usedSpawns);
     }
 
-    private void CleanUp(List<GameObject> spawnedEnemies) {
-        foreach (var spawn in spawnedEnemies) {
+    private void CleanUp(List<GameObject> usedSpawns) {
+        foreach (var spawn in usedSpawns) {
             if (enemySpawns.Contains(spawn))
             {
                 enemySpawns.Remove(spawn);
