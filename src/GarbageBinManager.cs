@@ -16,8 +16,8 @@ public class GarbageBinManager : MonoBehaviour
        if (other.gameObject.tag == "Corpse")
                 {
                     corpsesCollected++;
-                    var prefab= Instantiate(scoreUi);
-                    prefab.transform.position = gameObject.transform.position;
+                    var scorePopup = Instantiate(scoreUi);
+                    scorePopup.transform.position = gameObject.transform.position;
                     Destroy(other.gameObject);
                 }
 
