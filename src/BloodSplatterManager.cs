@@ -13,7 +13,7 @@ public class BloodSplatterManager : MonoBehaviour
 	{
 		Quaternion currentRot = BloodSplatter.transform.rotation;
 		var rnd = UnityEngine.Random.Range(0, 1);
-		currentRot.eulerAngles = new Vector3(currentRot.eulerAngles.x, currentRot.eulerAngles.y, (float)(180*(Math.Pow(-1, rnd))));
+		currentRot.eulerAngles = new Vector3(currentRot.eulerAngles.x, currentRot.eulerAngles.y, (float)(180*Math.Pow(-1, rnd)));
 		return Instantiate(BloodSplatter, pos, currentRot);
 		
 	}

@@ -42,7 +42,7 @@ public class CameraController : MonoBehaviour
         // The camera follows only while the player is between LeftMargin + 5 and RightMargin - 3.
         // Outside that range it stays where it last was, at the edges of the arena.
         if (PlayerCharacter.transform.position.x <= RightMargin - 3.0f && PlayerCharacter.transform.position.x >= LeftMargin + 5.0f) {
-            transform.position = new Vector3(PlayerCharacter.transform.position.x + 1.0f  , transform.position.y, transform.position.z); ;
+            transform.position = new Vector3(PlayerCharacter.transform.position.x + 1.0f  , transform.position.y, transform.position.z);
         }
         
     }

@@ -101,7 +101,7 @@ public class Enemy : MonoBehaviour
                 // The step shrinks with the remaining distance, which eases the enemy toward the
                 // target. For example, with d = 4, knockBackSpeed 5 and a 0.02 s step, it moves
                 // 0.4 units.
-                transform.position += targetdir * ((d) * Time.deltaTime * knockBackSpeed);
+                transform.position += targetdir * (d * Time.deltaTime * knockBackSpeed);
 
                 // Within 0.5 units the knockback ends and the agent resumes.
                 if (d < epsilon)

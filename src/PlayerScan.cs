@@ -73,7 +73,7 @@ public class PlayerScan : MonoBehaviour
             }
             if (Attack)
             {
-                (enemy).AttackInitiate = true;
+                enemy.AttackInitiate = true;
                 currentAttackReset = AttackResetTime;
                 Attack = false;
             }

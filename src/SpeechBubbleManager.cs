@@ -31,8 +31,7 @@ public class SpeechBubbleManager : MonoBehaviour
     {
         // The int overload of Random.Range excludes the upper bound, so the index stays valid;
         // texts must not be empty.
-        var text = texts[Random.Range(0, texts.Count)];
-        TextComponent.text = text;
+        TextComponent.text = texts[Random.Range(0, texts.Count)];
         gameObject.SetActive(true);
         countdown = timeTextIsShown;
     }
