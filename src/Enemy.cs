@@ -238,7 +238,6 @@ public class Enemy : MonoBehaviour
             if (charge)
             {
                 Anim.SetBool("Run", true);
-                Anim.SetBool("Run", true);
                 // After a stop, the chase resumes at no more than half of maxSpeed.
                 if (Stopped)
                 {

@@ -150,7 +150,7 @@ public class PlayerController : MonoBehaviour
 
         // With no key and no button held, the idle animation plays once any direction has been
         // used.
-        if (!Input.anyKey && !Input.GetButton("Fire1") && !Input.GetButton("Fire1"))
+        if (!Input.anyKey && !Input.GetButton("Fire1"))
         {
             if (O == true || R == true || L == true || U == true)
             {
